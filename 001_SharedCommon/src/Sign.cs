@@ -25,9 +25,9 @@ namespace Shared.Common
         public Sign() { }
 
         /// <summary>
-        /// Trauma defaults to Unkown when not given; Information may be null.
+        /// Trauma defaults to Mixed when not given; Information may be null.
         /// </summary>
-        public Sign(int externalId, int signTypeExternalId, string name, string information, int orderIndex, Trauma trauma = Trauma.Unkown)
+        public Sign(int externalId, int signTypeExternalId, string name, string information, int orderIndex, Trauma trauma = Trauma.Mixed)
         {
             ExternalId = externalId;
             SignTypeExternalId = signTypeExternalId;

@@ -1,4 +1,3 @@
-using Android.Helper.FileHelper;
 using System;
 using System.Collections.Generic;
 using Shared.Common;
@@ -166,16 +165,16 @@ namespace Shared.Repository
 			};
             this.Insert(colour4);
 
-            // Vital-sign categories. Numeric types are scored against value ranges. Default types
-            // are scored by picking one named option. Overview uses the Yes input type and gets no
-            // VitalSign rows in this method.
+            // Vital-sign categories. Normal types are scored against value ranges. Manual types
+            // are scored by picking one named option. Overview uses the Overview input type and
+            // gets no VitalSign rows in this method.
             var emergency = new VitalSignType()
             {               
                 ExternalId = 1,
                 Name = "Check Mobility",
                 Information = "Mobility",
                 Abbreviation = "Mobility",               
-                InputType = (int)VitalSignInputType.Default,
+                InputType = (int)VitalSignInputType.Manual,
                 OrderIndex = 10
             };
             this.Insert(emergency);
@@ -186,7 +185,7 @@ namespace Shared.Repository
                 Information = "Respiration rate",
                 Unit = "/ min",
                 Abbreviation = "RR",               
-                InputType = (int)VitalSignInputType.Numeric,
+                InputType = (int)VitalSignInputType.Normal,
                 OrderIndex = 20
             };
             this.Insert(respirationRate);
@@ -197,7 +196,7 @@ namespace Shared.Repository
                 Information = "Heart rate",
                 Unit = "/ min",
                 Abbreviation = "HR",
-                InputType = (int)VitalSignInputType.Numeric,
+                InputType = (int)VitalSignInputType.Normal,
                 OrderIndex = 30
             };
             this.Insert(heartRate);
@@ -208,7 +207,7 @@ namespace Shared.Repository
                 Information = "SBP",
                 Unit = "mmHg",
                 Abbreviation = "SBP",
-                InputType = (int)VitalSignInputType.Numeric,
+                InputType = (int)VitalSignInputType.Normal,
                 OrderIndex = 40
             };
             this.Insert(systolic);
@@ -221,7 +220,7 @@ namespace Shared.Repository
                 Information = "DBP",
                 Unit = "mmHg",
                 Abbreviation = "DBP",
-                InputType = (int)VitalSignInputType.Numeric,
+                InputType = (int)VitalSignInputType.Normal,
                 OrderIndex = 45
             };
             this.Insert(diastolic);
@@ -232,7 +231,7 @@ namespace Shared.Repository
                 Information = "Temperature",
                 Unit = "°C",
                 Abbreviation = "Temp",
-                InputType = (int)VitalSignInputType.Numeric,
+                InputType = (int)VitalSignInputType.Normal,
                 OrderIndex = 50
             };
             this.Insert(temperature);
@@ -243,7 +242,7 @@ namespace Shared.Repository
                 Name = "Check AVPU",
                 Information = "AVPU",
                 Abbreviation = "AVPU",
-                InputType = (int)VitalSignInputType.Default,
+                InputType = (int)VitalSignInputType.Manual,
                 OrderIndex = 55
             };
             this.Insert(avpu);
@@ -253,7 +252,7 @@ namespace Shared.Repository
                 Name = "Trauma",
                 Information = "Trauma",
                 Abbreviation = "Trauma",
-                InputType = (int)VitalSignInputType.Default,
+                InputType = (int)VitalSignInputType.Manual,
                 OrderIndex = 60
             };
             this.Insert(trauma);
@@ -263,7 +262,7 @@ namespace Shared.Repository
                 Name = "Overview",
                 Information = "Overview",
                 Abbreviation = "Overview",
-                InputType = (int)VitalSignInputType.Yes,
+                InputType = (int)VitalSignInputType.Overview,
                 OrderIndex = 70
             };
             this.Insert(overview);

@@ -521,15 +521,15 @@ namespace Android.App
                 // A Manual "Trauma" type is answered automatically when the chosen sign already
                 // records trauma yes or no. Its Yes or No vital sign is added and the screen is
                 // skipped without being shown.
-                if (currentVitalSignType.Name == "Trauma" && selectedSign != null && selectedSign.Trauma != Trauma.Unknown)
+                if (currentVitalSignType.Name == "Trauma" && selectedSign != null && selectedSign.Trauma != Trauma.Mixed)
                 {
                     vitalSigns = VitalSignRepository.GetByAgeAndVitalSignType (selectedAge, currentVitalSignType);
 
-                    if (selectedSign.Trauma == Trauma.Trauma_Yes)
+                    if (selectedSign.Trauma == Trauma.Has)
                     {
                         selectedVitalSigns.Add (vitalSigns.Where (vs => vs.TextValue == "Yes").SingleOrDefault ());
                     }
-                    else if (selectedSign.Trauma == Trauma.Trauma_No)
+                    else if (selectedSign.Trauma == Trauma.Hasnt)
                     {
                         selectedVitalSigns.Add (vitalSigns.Where (vs => vs.TextValue == "No").SingleOrDefault ());
                     }

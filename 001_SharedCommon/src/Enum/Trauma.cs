@@ -3,12 +3,12 @@ using System;
 namespace Shared.Common.Enum
 {
     /// <summary>
-    /// Trauma is zero, so it is the default value, not Unkown.
+    /// Has is zero, so it is the default value, not Mixed.
     /// </summary>
     public enum Trauma
     {
-        Trauma = 0,
-        NonTrauma = 1,
-        Unkown = 2
+        Has = 0,
+        Hasnt = 1,
+        Mixed = 2
     }
 }

@@ -3,15 +3,15 @@ using System;
 namespace Shared.Common.Enum
 {
     /// <summary>
-    /// Values step by ten; Diabetic at 35 sits between UrgentSigns and Measurements.
+    /// Values step by ten; Sign_Urgent_Diabetic at 35 sits between Sign_Urgent and Measurements.
     /// </summary>
     public enum WizardScreens
     {
-        Ages = 00,
-        EmergencySigns = 10,
-        VeryUrgentSigns = 20,
-        UrgentSigns = 30,
-        Diabetic = 35,
+        Age = 00,
+        Sign_Emergency = 10,
+        Sign_VeryUrgent = 20,
+        Sign_Urgent = 30,
+        Sign_Urgent_Diabetic = 35,
         Measurements = 40,
         AdditionalInvestigations = 50,
         TEWS = 60
