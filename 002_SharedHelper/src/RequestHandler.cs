@@ -9,7 +9,7 @@ namespace Shared.Helper
     public class Request
     {
         private HttpWebRequest request;
-        private string baseUrl = "https://api.example/api/";
+        private string baseUrl = Environment.GetEnvironmentVariable("TRIAGE_API_URL") ?? "https://api.example/api/";
 
         public Request(string url, RequestType requestType, Object postObject = null)
         {
