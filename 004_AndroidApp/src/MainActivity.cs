@@ -5,12 +5,9 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Android.Text;
-using Android.Text.Method;
-using Android.Text.Style;
 using Android.Content.PM;
 
 using Android.App.Base;
-using Android.App.Listener;
 
 namespace Android.App
 {

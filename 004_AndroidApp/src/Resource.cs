@@ -246,6 +246,78 @@ namespace Android.App
 			// aapt resource value: 0x7f09000a
 			public const int vLine = 2131296266;
 			
+			// aapt resource value: 0x7f090027
+			public const int btnFinish = 2131296295;
+			
+			// aapt resource value: 0x7f090028
+			public const int buttonLayout = 2131296296;
+			
+			// aapt resource value: 0x7f090029
+			public const int etVitalSign = 2131296297;
+			
+			// aapt resource value: 0x7f09002a
+			public const int label1 = 2131296298;
+			
+			// aapt resource value: 0x7f09002b
+			public const int label2 = 2131296299;
+			
+			// aapt resource value: 0x7f09002c
+			public const int lbAdditionalInvestigations = 2131296300;
+			
+			// aapt resource value: 0x7f09002d
+			public const int lbGlucose = 2131296301;
+			
+			// aapt resource value: 0x7f09002e
+			public const int lbLabel = 2131296302;
+			
+			// aapt resource value: 0x7f09002f
+			public const int lbMessage = 2131296303;
+			
+			// aapt resource value: 0x7f090030
+			public const int lbPoints = 2131296304;
+			
+			// aapt resource value: 0x7f090031
+			public const int lbSelectedSign = 2131296305;
+			
+			// aapt resource value: 0x7f090032
+			public const int lbTime = 2131296306;
+			
+			// aapt resource value: 0x7f090033
+			public const int lbTitle = 2131296307;
+			
+			// aapt resource value: 0x7f090034
+			public const int lbValueType = 2131296308;
+			
+			// aapt resource value: 0x7f090035
+			public const int lvData = 2131296309;
+			
+			// aapt resource value: 0x7f090036
+			public const int lvDiabetic = 2131296310;
+			
+			// aapt resource value: 0x7f090037
+			public const int lvVitalSigns = 2131296311;
+			
+			// aapt resource value: 0x7f090038
+			public const int rlOverview = 2131296312;
+			
+			// aapt resource value: 0x7f090039
+			public const int slUrgency = 2131296313;
+			
+			// aapt resource value: 0x7f09003a
+			public const int tlGlucose = 2131296314;
+			
+			// aapt resource value: 0x7f09003b
+			public const int tlVitals = 2131296315;
+			
+			// aapt resource value: 0x7f09003c
+			public const int unit2 = 2131296316;
+			
+			// aapt resource value: 0x7f09003d
+			public const int value1 = 2131296317;
+			
+			// aapt resource value: 0x7f09003e
+			public const int value2 = 2131296318;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -309,6 +381,45 @@ namespace Android.App
 			
 			// aapt resource value: 0x7f030010
 			public const int VeryUrgentSigns = 2130903056;
+			
+			// aapt resource value: 0x7f030011
+			public const int EditTextButtonActivity = 2130903057;
+			
+			// aapt resource value: 0x7f030012
+			public const int FourImageViewActivity = 2130903058;
+			
+			// aapt resource value: 0x7f030013
+			public const int ListViewActivity = 2130903059;
+			
+			// aapt resource value: 0x7f030014
+			public const int ListViewButtonActivity = 2130903060;
+			
+			// aapt resource value: 0x7f030015
+			public const int ListViewTextActivity = 2130903061;
+			
+			// aapt resource value: 0x7f030016
+			public const int TableViewButtonActivity = 2130903062;
+			
+			// aapt resource value: 0x7f030017
+			public const int TableViewButtonLandscapeActivity = 2130903063;
+			
+			// aapt resource value: 0x7f030018
+			public const int TextMultipleTextsActivity = 2130903064;
+			
+			// aapt resource value: 0x7f030019
+			public const int TextViewActivity = 2130903065;
+			
+			// aapt resource value: 0x7f03001a
+			public const int TwoTextViewActivity = 2130903066;
+			
+			// aapt resource value: 0x7f03001b
+			public const int UrgentListViewButtonActivity = 2130903067;
+			
+			// aapt resource value: 0x7f03001c
+			public const int VeryUrgentListViewButtonActivity = 2130903068;
+			
+			// aapt resource value: 0x7f03001d
+			public const int VitalSignsListViewActivity = 2130903069;
 			
 			static Layout()
 			{

@@ -8,7 +8,6 @@ using Android.Content;
 using Android.Content.PM;
 using Android.Graphics;
 using Android.OS;
-using Android.Util;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
@@ -188,7 +187,7 @@ namespace Android.App
                     }
 
                     break;
-                case Resource.Id.info:
+                case Resource.Id.default_menu_about:
                     return OptionsMenuAboutSelected (item);
             }
 
