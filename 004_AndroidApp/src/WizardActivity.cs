@@ -523,6 +523,7 @@ namespace Android.App
                 if (currentVitalSignType.Name == "Trauma" && selectedSign != null && selectedSign.Trauma != Trauma.Mixed)
                 {
                     vitalSigns = VitalSignRepository.GetByAgeAndVitalSignType (selectedAge, currentVitalSignType);
+                    selectedVitalSigns.RemoveAll (svs => svs.VitalSignTypeExternalId == currentVitalSignType.ExternalId);
 
                     if (selectedSign.Trauma == Trauma.Has)
                     {
@@ -860,6 +861,7 @@ namespace Android.App
             {
                 var SignType = SignTypeRepository.GetByExternalId (selectedSign.SignTypeExternalId);
                 lbSelectedSign.Append (selectedSign.Name);
+                lbSelectedSign.Click += imgSignPopup_Click;
             }
             else
             {
@@ -1297,6 +1299,7 @@ namespace Android.App
         protected void lvAge_ItemClick (object sender, AdapterView.ItemClickEventArgs e)
         {
             Vibrator.Vibrate (20);
+            adult = true;
 
             // The age OrderIndex encodes the group: 10 is an adult male and 20 is an adult female;
             // any other value is treated as a child.
@@ -1310,8 +1313,6 @@ namespace Android.App
             }
             else
             {
-                // adult is only ever set to false and never back to true, so a child choice stays
-                // in effect if the user returns and picks an adult age.
                 adult = false;
             }
 

@@ -319,6 +319,19 @@ namespace Android.Host
             return screen.ToString();
         }
 
+        /// <summary>
+        /// A row on one line.
+        /// </summary>
+        private static string Inline(View row)
+        {
+            var inner = new StringBuilder();
+            foreach (var child in row.Children)
+            {
+                Print(child, inner, "");
+            }
+            return inner.ToString().TrimEnd().Replace(Environment.NewLine, " | ");
+        }
+
         private static void Print(View view, StringBuilder screen, string indent)
         {
             if (view == null || view.Visibility != ViewStates.Visible)
@@ -329,6 +342,10 @@ namespace Android.Host
             var background = view.BackgroundColor == null ? "" : $" [{view.BackgroundColor}]";
             if (view is TextView text)
             {
+                if (text.Text == "" && !(view is EditText))
+                {
+                    return;
+                }
                 screen.AppendLine($"{indent}{view.GetType().Name}{id}{background}: {text.Text.Replace("\n", "\n" + indent + "  ")}");
             }
             else if (view is ImageView image)
@@ -340,10 +357,12 @@ namespace Android.Host
                 screen.AppendLine($"{indent}ListView{id}");
                 for (var row = 0; row < list.Rows.Count; row++)
                 {
-                    var inner = new StringBuilder();
-                    Print(list.Rows[row], inner, "");
-                    screen.AppendLine($"{indent}  [{row}] {inner.ToString().TrimEnd().Replace(Environment.NewLine, " | ")}");
+                    screen.AppendLine($"{indent}  [{row}] {Inline(list.Rows[row])}");
                 }
+            }
+            else if (view is TableRow)
+            {
+                screen.AppendLine(indent + Inline(view));
             }
             else
             {
