@@ -113,7 +113,6 @@ namespace Android.Views
         public class LayoutParams
         {
             public const int FillParent = -1;
-            public const int MatchParent = -1;
             public const int WrapContent = -2;
 
             public LayoutParams(int width, int height)
@@ -264,8 +263,7 @@ namespace Android.Views
 
     public enum KeyEventActions
     {
-        Down = 0,
-        Up = 1
+        Down = 0
     }
 
     public class KeyEvent
@@ -291,8 +289,7 @@ namespace Android.Views.InputMethods
 
     public enum ShowFlags
     {
-        Implicit = 1,
-        Forced = 2
+        Implicit = 1
     }
 
     public enum HideSoftInputFlags
