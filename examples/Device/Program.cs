@@ -63,7 +63,7 @@ while ((line = Console.ReadLine()) != null)
                 continue;
         }
     }
-    catch (Device.ActionNotPossibleException e)
+    catch (Exception e) when (e is Device.ActionNotPossibleException || e is FormatException)
     {
         Console.WriteLine($"   not possible: {e.Message}");
         continue;

@@ -198,7 +198,7 @@ namespace Android.Host
         /// </summary>
         public static View View(string id, int? row = null)
         {
-            var root = row == null ? Top?.Content : Rows()[row.Value];
+            var root = row == null ? Top?.Content : Rows().ElementAtOrDefault(row.Value) ?? throw new ActionNotPossibleException($"the list has no row {row}");
             var view = Shown(root).FirstOrDefault(v => v.Id == Resources.IdOf("id", id));
             return view ?? throw new ActionNotPossibleException($"no view {id} on the screen");
         }
