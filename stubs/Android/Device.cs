@@ -203,11 +203,12 @@ namespace Android.Host
             return view ?? throw new ActionNotPossibleException($"no view {id} on the screen");
         }
 
-        private static List<View> Rows()
+        private static ListView List()
         {
-            var list = Shown(Top?.Content).OfType<ListView>().FirstOrDefault();
-            return list?.Rows ?? throw new ActionNotPossibleException("no list on the screen");
+            return Shown(Top?.Content).OfType<ListView>().FirstOrDefault() ?? throw new ActionNotPossibleException("no list on the screen");
         }
+
+        private static List<View> Rows() => List().Rows;
 
         public static void Tap(string id, int? row = null) => Act(() =>
         {
@@ -218,8 +219,7 @@ namespace Android.Host
         public static void Pick(int row) => Act(() =>
         {
             ScreenFree();
-            Rows();
-            Shown(Top.Content).OfType<ListView>().First().PerformItemClick(row);
+            List().PerformItemClick(row);
         });
 
         private static EditText Field()
@@ -272,19 +272,19 @@ namespace Android.Host
         /// <summary>
         /// The titles of the options menu of the top activity.
         /// </summary>
-        public static List<string> Menu()
+        public static List<string> Menu() => OptionsMenu().Items.Select(i => i.Title).ToList();
+
+        private static Menu OptionsMenu()
         {
             var menu = new Menu();
             Top.OnCreateOptionsMenu(menu);
-            return menu.Items.Select(i => i.Title).ToList();
+            return menu;
         }
 
         public static void Choose(string title) => Act(() =>
         {
             ScreenFree();
-            var menu = new Menu();
-            Top.OnCreateOptionsMenu(menu);
-            Top.OnOptionsItemSelected(menu.Items.FirstOrDefault(i => i.Title == title) ?? throw new ActionNotPossibleException($"no menu item {title}"));
+            Top.OnOptionsItemSelected(OptionsMenu().Items.FirstOrDefault(i => i.Title == title) ?? throw new ActionNotPossibleException($"no menu item {title}"));
         });
 
         /// <summary>
