@@ -32,7 +32,7 @@ namespace Shared.Repository
         /// </summary>
         public int DatabaseVersion
         {
-            get { return 1; }
+            get { return 2; }
         }
 
         /// <summary>
@@ -453,11 +453,11 @@ namespace Shared.Repository
                 this.AddVitalSignToAge(age2, vitalSign);
             });
 
-            // Diastolic has a single band from 20 to 200 scored 0, so entering it records the
+            // Diastolic has a single band from 20 to 250 scored 0, so entering it records the
             // value without adding to the score.
             var sats4DiastolicSigns = new List<VitalSign>()
             {
-                new VitalSign(195, diastolic.ExternalId, score0.ExternalId, null, 20.0, 200.0, 10) ,
+                new VitalSign(195, diastolic.ExternalId, score0.ExternalId, null, 20.0, 250.0, 10) ,
             };
             sats4DiastolicSigns.ForEach(vitalSign =>
             {
@@ -633,7 +633,7 @@ namespace Shared.Repository
                 new VitalSign(330, respirationRate.ExternalId, score2.ExternalId, null, 20.0, 25.0, 20) ,
                 new VitalSign(340, respirationRate.ExternalId, score0.ExternalId, null, 26.0, 39.0, 30) ,
                 new VitalSign(350, respirationRate.ExternalId, score2.ExternalId, null, 40.0, 49.0, 40) ,
-				new VitalSign(360, respirationRate.ExternalId, score3.ExternalId, null, 50.0, null, 50)
+				new VitalSign(360, respirationRate.ExternalId, score3.ExternalId, null, 49.0, null, 50)
             };
             sats3RespirationRateSigns.ForEach(vitalSign =>
             {
@@ -649,7 +649,7 @@ namespace Shared.Repository
                 new VitalSign(380, heartRate.ExternalId, score2.ExternalId, null, 70.0, 79.0, 20) ,
                 new VitalSign(390, heartRate.ExternalId, score0.ExternalId, null, 80.0, 130.0, 30) ,
                 new VitalSign(400, heartRate.ExternalId, score2.ExternalId, null, 131.0, 159.0, 40) ,
-                new VitalSign(410, heartRate.ExternalId, score3.ExternalId, null, 160.0, null, 50)
+                new VitalSign(410, heartRate.ExternalId, score3.ExternalId, null, 159.0, null, 50)
             };
             sats3HeartRateSigns.ForEach(vitalSign =>
             {
@@ -716,7 +716,7 @@ namespace Shared.Repository
                 new VitalSign(540, respirationRate.ExternalId, score2.ExternalId, null, 15.0, 16.0, 20) ,
                 new VitalSign(550, respirationRate.ExternalId, score0.ExternalId, null, 17.0, 21.0, 30) ,
                 new VitalSign(560, respirationRate.ExternalId, score1.ExternalId, null, 22.0, 26.0, 40) ,
-				new VitalSign(570, respirationRate.ExternalId, score2.ExternalId, null, 27.0, null, 50)
+				new VitalSign(570, respirationRate.ExternalId, score2.ExternalId, null, 26.0, null, 50)
             };
             sats2RespirationRateSigns.ForEach(vitalSign =>
             {
@@ -732,7 +732,7 @@ namespace Shared.Repository
                 new VitalSign(590, heartRate.ExternalId, score2.ExternalId, null, 60.0, 79.0, 20) ,
                 new VitalSign(600, heartRate.ExternalId, score0.ExternalId, null, 80.0, 99.0, 30) ,
                 new VitalSign(610, heartRate.ExternalId, score1.ExternalId, null, 100.0, 129.0, 40) ,
-				new VitalSign(620, heartRate.ExternalId, score2.ExternalId, null, 130.0, null, 50)
+				new VitalSign(620, heartRate.ExternalId, score2.ExternalId, null, 129.0, null, 50)
             };
             sats2HeartRateSigns.ForEach(vitalSign =>
             {

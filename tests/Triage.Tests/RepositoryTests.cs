@@ -92,8 +92,8 @@ namespace Triage.Tests
 
             // The two child groups score the same type against their own bands.
             var heartRate = types.Single(t => t.Abbreviation == "HR");
-            Assert.Equal(new double?[] { null, 60, 80, 100, 130 }, vitalSigns.GetByAgeAndVitalSignType(ages[2], heartRate).Select(v => v.MeasurementMinValue));
-            Assert.Equal(new double?[] { null, 70, 80, 131, 160 }, vitalSigns.GetByAgeAndVitalSignType(ages[3], heartRate).Select(v => v.MeasurementMinValue));
+            Assert.Equal(new double?[] { null, 60, 80, 100, 129 }, vitalSigns.GetByAgeAndVitalSignType(ages[2], heartRate).Select(v => v.MeasurementMinValue));
+            Assert.Equal(new double?[] { null, 70, 80, 131, 159 }, vitalSigns.GetByAgeAndVitalSignType(ages[3], heartRate).Select(v => v.MeasurementMinValue));
 
             // Confused is listed last by OrderIndex though its ExternalId is the lowest.
             var avpu = vitalSigns.Get().Where(v => v.VitalSignTypeExternalId == 7 && v.ExternalId < 300).Select(v => v.TextValue);
