@@ -324,13 +324,15 @@ namespace Android.App
             else if (screenCounter == WizardScreens.Measurements)
             {
                 // Go back one measurement, skipping types that have no vital signs for this age
-                // unless they are an Overview step. When the loop reaches index 0 or below, it
+                // unless they are an Overview step, and the Trauma step that the selected sign
+                // answers itself. When the loop reaches index 0 or below, it
                 // redraws the current counter value without checking it further.
                 if (vitalSignTypeCounter > 0)
                 {
                     vitalSignTypeCounter--;
 
-                    while (!VitalSignRepository.GetByAgeAndVitalSignType (selectedAge, vitalSignTypes [vitalSignTypeCounter]).Any () && ((VitalSignInputType)vitalSignTypes [vitalSignTypeCounter].InputType != VitalSignInputType.Overview))
+                    while ((!VitalSignRepository.GetByAgeAndVitalSignType (selectedAge, vitalSignTypes [vitalSignTypeCounter]).Any () && ((VitalSignInputType)vitalSignTypes [vitalSignTypeCounter].InputType != VitalSignInputType.Overview))
+                        || (vitalSignTypes [vitalSignTypeCounter].Name == "Trauma" && selectedSign != null && selectedSign.Trauma != Trauma.Mixed))
                     {
                         vitalSignTypeCounter--;
 

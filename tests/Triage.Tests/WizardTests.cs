@@ -170,12 +170,14 @@ namespace Triage.Tests
             Run(1);
             Assert.Contains("TextView lbTitle: Overview\n  TableLayout tlVitals\n    TextView label1: Mobility | TextView value1: Normal for age\n    TextView label1: RR | TextView value1: 20 / min\n    TextView label1: HR | TextView value1: 90 / min\n    TextView label1: Temp | TextView value1: 37 °C\n    TextView label1: AVPU | TextView value1: Alert\n    TextView label1: Trauma | TextView value1: Yes\n  Button btnNext: Next", Device.Screen());
 
-            // A sign with a trauma flag answers the question itself, also when the user comes back.
+            // A sign with a trauma flag answers the question itself, and Back passes over it.
             Wizard(AdultMale);
             Run("next", 4, 1);
             Run(NormalAdult);
             Assert.Equal("Overview", Text("lbTitle"));
             Device.Back();
+            Assert.Equal("Check AVPU", Text("lbTitle"));
+            Run(0);
             Assert.Contains("    TextView label1: SBP | TextView value1: 120 / 80 mmHg\n    TextView label1: Temp | TextView value1: 37 °C\n    TextView label1: AVPU | TextView value1: Alert\n    TextView label1: Trauma | TextView value1: No\n  Button btnNext: Next", Device.Screen());
         }
 
@@ -290,6 +292,20 @@ namespace Triage.Tests
                 Run("next", "next", "next", 1, 0, "12", heartRate, "120", "80", "37", 0, 1, "next");
                 Assert.Equal("TEWS points: " + points, Text("lbPoints"));
             }
+        }
+
+        [Fact]
+        public void TopBandEdges_AreScoredInTheTopBand()
+        {
+            Wizard(OlderChild);
+            Run("next", "next", "next", 0, "27", "130", "37", 0, 0);
+            Assert.Contains("    TextView label1: RR | TextView value1: 27 / min\n    TextView label1: HR | TextView value1: 130 / min\n", Device.Screen());
+            Run("next");
+            Assert.Equal("TEWS points: 4", Text("lbPoints"));
+
+            Wizard(AdultMale);
+            Run("next", "next", "next", 1, 0, "12", "75", "120", "220", "37", 0, 1);
+            Assert.Contains("TextView label1: SBP | TextView value1: 120 / 220 mmHg", Device.Screen());
         }
 
         [Fact]
