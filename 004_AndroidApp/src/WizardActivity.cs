@@ -332,7 +332,7 @@ namespace Android.App
                     vitalSignTypeCounter--;
 
                     while ((!VitalSignRepository.GetByAgeAndVitalSignType (selectedAge, vitalSignTypes [vitalSignTypeCounter]).Any () && ((VitalSignInputType)vitalSignTypes [vitalSignTypeCounter].InputType != VitalSignInputType.Overview))
-                        || (vitalSignTypes [vitalSignTypeCounter].Name == "Trauma" && selectedSign != null && selectedSign.Trauma != Trauma.Mixed))
+                        || SignAnswersTrauma (vitalSignTypes [vitalSignTypeCounter]))
                     {
                         vitalSignTypeCounter--;
 
@@ -522,7 +522,7 @@ namespace Android.App
                 // A Manual "Trauma" type is answered automatically when the chosen sign already
                 // records trauma yes or no. Its Yes or No vital sign is added and the screen is
                 // skipped without being shown.
-                if (currentVitalSignType.Name == "Trauma" && selectedSign != null && selectedSign.Trauma != Trauma.Mixed)
+                if (SignAnswersTrauma (currentVitalSignType))
                 {
                     vitalSigns = VitalSignRepository.GetByAgeAndVitalSignType (selectedAge, currentVitalSignType);
                     selectedVitalSigns.RemoveAll (svs => svs.VitalSignTypeExternalId == currentVitalSignType.ExternalId);
@@ -1596,6 +1596,15 @@ namespace Android.App
 
             Button btnNext = FindViewById<Button> (Resource.Id.btnNext);
             btnNext.Click += btnNextMeasurement_Click;
+        }
+
+        /// <summary>
+        /// True for the Trauma type when the chosen sign records trauma yes or no: Measurements
+        /// answers that step from the sign and HandleBack passes over it.
+        /// </summary>
+        private bool SignAnswersTrauma (VitalSignType type)
+        {
+            return type.Name == "Trauma" && selectedSign != null && selectedSign.Trauma != Trauma.Mixed;
         }
 
         /// <summary>
