@@ -23,7 +23,7 @@ namespace Shared.Repository
         /// </summary>
         ~BaseRepository()
         {
-            Connection.Close();
+            this.connection?.Close();
             this.connection = null;
         }
 
@@ -80,6 +80,9 @@ namespace Shared.Repository
         {
             if (this.DatabaseExists())
             {
+                // A connection left open would go on writing to the deleted file.
+                this.connection?.Close();
+                this.connection = null;
                 File.Delete(this.dbPath);
             }
         }

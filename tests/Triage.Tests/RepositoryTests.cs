@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Shared.Common;
 using Shared.Common.Enum;
@@ -21,6 +22,10 @@ namespace Triage.Tests
         public void LocalDatabase_IsCreatedSeededAndAnswersTheAppsQueries()
         {
             DataFolder.Fresh();
+            // A repository collected before any query leaves no file behind.
+            new Action(() => new BaseRepository().DeleteDatabase())();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             var baseRepository = new BaseRepository();
             Assert.False(baseRepository.DatabaseExists());
             baseRepository.CreateDatabase();
@@ -49,6 +54,11 @@ namespace Triage.Tests
 
             baseRepository.DeleteDatabase();
             Assert.False(baseRepository.DatabaseExists());
+
+            // The same repository sets it up again in a new file.
+            baseRepository.CreateDatabase();
+            baseRepository.InsertData();
+            Assert.Equal(4, new AgeRepository().Get().Count);
         }
 
         [Fact]
