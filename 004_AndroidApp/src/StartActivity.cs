@@ -46,7 +46,11 @@ namespace Android.App
                     databaseUpdaterFragment = new Android.App.Helper.DatabaseUpdaterFragment();
                     FragmentManager.BeginTransaction().Add(databaseUpdaterFragment, "DatabaseUpdaterFragmentTask").Commit();
                 }
-                CreateDatabaseUpdateDialog();
+                // A restart keeps the dialog it already shows.
+                if (databaseUpdaterFragmentDialog == null)
+                {
+                    CreateDatabaseUpdateDialog();
+                }
             }
         }
 
@@ -106,6 +110,8 @@ namespace Android.App
         {
             SharedPreferencesEditor.PutBoolean("ShowDisclaimer", true).Commit();
             StartActivity(typeof(MainActivity));
+            // Finished, so Back from MainActivity leaves the app.
+            Finish();
         }
     }
 }

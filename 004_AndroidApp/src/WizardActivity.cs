@@ -1063,9 +1063,7 @@ namespace Android.App
                                 item.FindViewById<TextView> (Resource.Id.value1).Append ("Less than or equal to 3");
                                 break;
                             case 1:
-                                // Shows the text for the second answer of the group-1 glucose
-                                // list; it differs from the prompt's "Greater than 3" wording.
-                                item.FindViewById<TextView> (Resource.Id.value1).Append ("More or equal to 3");
+                                item.FindViewById<TextView> (Resource.Id.value1).Append ("Greater than 3");
                                 break;
                             case 2:
                                 item.FindViewById<TextView> (Resource.Id.value1).Append ("Not available");
@@ -1514,8 +1512,8 @@ namespace Android.App
 
             InputMethodManager imm = (InputMethodManager)GetSystemService (Context.InputMethodService);
             imm.ShowSoftInput (FindViewById<EditText> (Resource.Id.etVitalSign), ShowFlags.Implicit);
-            // Enter is handled twice: by the EditorAction event through the Enter key, and by
-            // OnEditorAction through IME Done. Both paths call btnConfirm_Click.
+            // The EditorAction event replaces the listener set above, so its handler takes both the
+            // Enter key and IME Done to btnConfirm_Click.
             etEditText.EditorAction += HandleEditorAction;
 
             TextView lbValueType = FindViewById<TextView> (Resource.Id.lbValueType);
@@ -1528,7 +1526,7 @@ namespace Android.App
 
         void HandleEditorAction (object sender, TextView.EditorActionEventArgs e)
         {
-            if (e.Event != null && e.Event.KeyCode == Keycode.Enter)
+            if (e.ActionId == ImeAction.Done || (e.Event != null && e.Event.KeyCode == Keycode.Enter))
             {
                 this.btnConfirm_Click (sender, e);
             }

@@ -54,6 +54,7 @@ namespace Android.Widget
 
         private string text = "";
         private IOnEditorActionListener editorActionListener;
+        private EventHandler<EditorActionEventArgs> editorAction;
 
         public TextView(Context context) : base(context) { }
 
@@ -63,7 +64,15 @@ namespace Android.Widget
             set { text = value ?? ""; }
         }
 
-        public event EventHandler<EditorActionEventArgs> EditorAction;
+        /// <summary>
+        /// As on Android, the event and SetOnEditorActionListener share the view's one listener:
+        /// each replaces what the other set.
+        /// </summary>
+        public event EventHandler<EditorActionEventArgs> EditorAction
+        {
+            add { editorActionListener = null; editorAction += value; }
+            remove { editorAction -= value; }
+        }
 
         public void Append(string text)
         {
@@ -87,17 +96,18 @@ namespace Android.Widget
 
         public void SetOnEditorActionListener(IOnEditorActionListener listener)
         {
+            editorAction = null;
             editorActionListener = listener;
         }
 
         /// <summary>
-        /// An editor action (an IME action, or a key with its event) goes to the listener and
-        /// to the EditorAction handlers.
+        /// An editor action (an IME action, or a key with its event) goes to the listener set
+        /// last: the given one or the EditorAction handlers.
         /// </summary>
         internal void OnEditorAction(ImeAction actionId, KeyEvent e)
         {
             editorActionListener?.OnEditorAction(this, actionId, e);
-            EditorAction?.Invoke(this, new EditorActionEventArgs(false, actionId, e));
+            editorAction?.Invoke(this, new EditorActionEventArgs(false, actionId, e));
         }
     }
 

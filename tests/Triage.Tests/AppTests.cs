@@ -38,6 +38,11 @@ namespace Triage.Tests
             Device.Log = message => { };
             Assert.Empty(shown);
             Assert.Contains("-- dialog: Disclaimer", Device.Screen());
+
+            // Back on the main screen leaves the app.
+            Device.Press("I accept");
+            Device.Back();
+            Assert.Equal("(the app is closed)\n", Device.Screen());
         }
 
         [Fact]
