@@ -8,7 +8,7 @@ using Android.Host;
 // and prints the screen after each.
 var dataFolder = args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "triage-app");
 Device.Log = message => Console.WriteLine($"   ... {message}");
-Device.Start("AndroidApp", dataFolder);
+Device.Start("Android.App", dataFolder);
 Console.Write(Device.Screen());
 
 string line;

@@ -14,7 +14,7 @@ namespace Triage.Tests
         /// </summary>
         public static void StartOnMainScreen()
         {
-            Device.Start("AndroidApp", DataFolder.Fresh());
+            Device.Start("Android.App", DataFolder.Fresh());
             Device.Press("I accept");
         }
 
@@ -24,7 +24,7 @@ namespace Triage.Tests
             var shown = new List<string>();
             Device.Log = shown.Add;
             var home = DataFolder.Fresh();
-            Device.Start("AndroidApp", home);
+            Device.Start("Android.App", home);
             Assert.Equal(new[] { "Initialize start: Check whether the database is up to date", "Initialize start: Remove the old database", "Initialize start: Create the database", "Initialize start: Fill the database" }, shown);
             var screen = Device.Screen();
             Assert.Contains("(MainActivity)", screen);
@@ -34,7 +34,7 @@ namespace Triage.Tests
             Assert.DoesNotContain("-- dialog", Device.Screen());
 
             shown.Clear();
-            Device.Start("AndroidApp", home);
+            Device.Start("Android.App", home);
             Device.Log = message => { };
             Assert.Empty(shown);
             Assert.Contains("-- dialog: Disclaimer", Device.Screen());
