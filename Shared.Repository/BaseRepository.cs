@@ -171,7 +171,7 @@ namespace Shared.Repository
             // Vital-sign categories. Normal types are scored against value ranges. Manual types
             // are scored by picking one named option. Overview uses the Overview input type and
             // gets no VitalSign rows in this method.
-            var emergency = new VitalSignType()
+            var mobility = new VitalSignType()
             {               
                 ExternalId = 1,
                 Name = "Check Mobility",
@@ -180,7 +180,7 @@ namespace Shared.Repository
                 InputType = (int)VitalSignInputType.Manual,
                 OrderIndex = 10
             };
-            this.Insert(emergency);
+            this.Insert(mobility);
             var respirationRate = new VitalSignType()
             {              
                 ExternalId = 2,
@@ -299,7 +299,7 @@ namespace Shared.Repository
 
             // Adult emergency signs, linked to both adult ages. The final argument to Trauma marks
             // whether a sign applies to trauma patients, non-trauma patients, or both (Mixed).
-            var sats1EmergencySigns = new List<Sign>()
+            var adultEmergencySigns = new List<Sign>()
             {              
                 new Sign(10, colour1.ExternalId, "Obstructed Airway - not breathing", "Any patient that is not breathing.", 10, Trauma.Hasnt) ,
                 new Sign(20, colour1.ExternalId, "Seizure - current", "A patient who is currently having a seizure in front of you. This does not include patients who had a seizure at home.", 20, Trauma.Hasnt) ,
@@ -309,7 +309,7 @@ namespace Shared.Repository
 
 				new Sign(50, colour1.ExternalId, "Cardiac arrest", "A patient whose heart stops beating. The person usually passes out and stops breathing.", 50, Trauma.Hasnt)
             };
-            sats1EmergencySigns.ForEach(sign =>
+            adultEmergencySigns.ForEach(sign =>
             {
                 this.Insert(sign);
                 this.AddSignToAge(age1, sign);
@@ -319,7 +319,7 @@ namespace Shared.Repository
             // Adult very urgent signs. ExternalId values continue from the emergency list (60
             // onward) because all signs share one table, so a number cannot repeat across adult
             // and child lists. OrderIndex restarts at 10 inside each urgency level.
-            var sats1VerySigns = new List<Sign>()
+            var adultVeryUrgentSigns = new List<Sign>()
             {                            
                 new Sign(60, colour2.ExternalId, "High energy transfer (severe mechanism of injury)", "In our context this refers to an acceleration and deceleration injury. Examples of these include a motor vehicle accident of 50 km/h or more, pedestrian vehicle accident, a fall from a roof or a high velocity gunshot wound.", 10, Trauma.Has) ,
                 new Sign(70, colour2.ExternalId, "Shortness of breath - acute", "A sudden new onset of shortness of breath. If you are unsure check your respiratory rate on the TEWS as well as oxygen saturation levels.", 20, Trauma.Hasnt) ,
@@ -345,7 +345,7 @@ namespace Shared.Repository
                 new Sign(280, colour2.ExternalId, "Pregnancy and abdominal pain", "A patient that is pregnant and has abdominal pain.", 230, Trauma.Mixed) ,
                 new Sign(290, colour2.ExternalId, "Severe pain", "A patient with severe pain is experiencing the worst pain they have ever felt. Generally this patient does not run around screaming and shouting. They may be pale, sweaty, irritable. Always check your TEWS, as severe pain will affect the heart rate, respiratory rate and other vital signs in your TEWS.", 240, Trauma.Hasnt)
             };
-            sats1VerySigns.ForEach(sign =>
+            adultVeryUrgentSigns.ForEach(sign =>
             {
                 this.Insert(sign);
                 // Pregnancy signs are linked only to age2 (Adult Female). The test is a
@@ -360,7 +360,7 @@ namespace Shared.Repository
 
             // Adult urgent signs. ExternalId 315 sits between 310 and 320, while OrderIndex still
             // runs in steps of 10.
-            var sats1UrgentSigns = new List<Sign>()
+            var adultUrgentSigns = new List<Sign>()
             {                            
                 new Sign(300, colour3.ExternalId, "Haemorrhage - controlled", "This refers to a situation where a patient presents with an active bleed and you as the triage provider apply direct pressure with a dry dressing and are able to control the bleed. This does not refer to a paitent presenting with dry blood. ", 10, Trauma.Has) ,
                 new Sign(310, colour3.ExternalId, "Dislocation of finger OR toe", "A patient that has dislocated their finger or toe.", 20, Trauma.Has) ,
@@ -373,7 +373,7 @@ namespace Shared.Repository
                 new Sign(370, colour3.ExternalId, "Pregnancy and PV bleed", "A pregnant patient that also complains of PV bleeding.", 90, Trauma.Mixed) ,
 				new Sign(380, colour3.ExternalId, "Moderate pain", "A patient complaining of terrible pain, but not the worst pain they have ever felt.", 100, Trauma.Hasnt)
             };
-            sats1UrgentSigns.ForEach(sign =>
+            adultUrgentSigns.ForEach(sign =>
             {
                 this.Insert(sign);
                 // This uses the same name rule as the very urgent list. "Pregnancy and trauma" and
@@ -389,13 +389,13 @@ namespace Shared.Repository
             // Adult vital-sign options. Every adult list below is linked to both age1 and age2.
             // ExternalId values here belong to the VitalSign table, so reusing numbers also used
             // by Sign rows does not clash.
-            var sats4MobilitySigns = new List<VitalSign>()
+            var adultMobilitySigns = new List<VitalSign>()
             {              
-                new VitalSign(10, emergency.ExternalId, score0.ExternalId, "Walking", null, null, 10) ,
-                new VitalSign(20, emergency.ExternalId, score1.ExternalId, "With Help", null, null, 20) ,
-				new VitalSign(30, emergency.ExternalId, score2.ExternalId, "Strectcher / Immobile", null, null, 30)
+                new VitalSign(10, mobility.ExternalId, score0.ExternalId, "Walking", null, null, 10) ,
+                new VitalSign(20, mobility.ExternalId, score1.ExternalId, "With Help", null, null, 20) ,
+				new VitalSign(30, mobility.ExternalId, score2.ExternalId, "Strectcher / Immobile", null, null, 30)
             };
-            sats4MobilitySigns.ForEach(vitalSign =>
+            adultMobilitySigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age1, vitalSign);
@@ -405,7 +405,7 @@ namespace Shared.Repository
             // Adult respiration rate bands. A null lower bound means no minimum and a null upper
             // bound means no maximum. For example, 12 /min falls in the 9 to 14 band and scores 0,
             // while 25 /min falls in the 21 to 29 band and scores 2.
-            var sats4RespirationRateSigns = new List<VitalSign>()
+            var adultRespirationRateSigns = new List<VitalSign>()
             {               
                 new VitalSign(40, respirationRate.ExternalId, score2.ExternalId, null, null, 9.0, 10) ,
                 new VitalSign(50, respirationRate.ExternalId, score0.ExternalId, null, 9.0, 14.0, 20) ,
@@ -413,7 +413,7 @@ namespace Shared.Repository
                 new VitalSign(70, respirationRate.ExternalId, score2.ExternalId, null, 21.0, 29.0, 40) ,
 				new VitalSign(80, respirationRate.ExternalId, score3.ExternalId, null, 29.0, null, 50)
             };
-            sats4RespirationRateSigns.ForEach(vitalSign =>
+            adultRespirationRateSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age1, vitalSign);
@@ -423,7 +423,7 @@ namespace Shared.Repository
             // Adult heart rate bands. For example, 75 /min falls in 51 to 100 and scores 0, and
             // 105 /min falls in 101 to 110 and scores 1. Both very low and very high rates score 2
             // or more.
-            var sats4HeartRateSigns = new List<VitalSign>()
+            var adultHeartRateSigns = new List<VitalSign>()
             {               
                 new VitalSign(90, heartRate.ExternalId, score2.ExternalId, null, null, 41.0, 10) ,
                 new VitalSign(100, heartRate.ExternalId, score1.ExternalId, null, 41.0, 50.0, 20) ,
@@ -432,7 +432,7 @@ namespace Shared.Repository
                 new VitalSign(130, heartRate.ExternalId, score2.ExternalId, null, 111.0, 129.0, 50) ,
 				new VitalSign(140, heartRate.ExternalId, score3.ExternalId, null, 129.0, null, 60)
             };
-            sats4HeartRateSigns.ForEach(vitalSign =>
+            adultHeartRateSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age1, vitalSign);
@@ -441,7 +441,7 @@ namespace Shared.Repository
 
             // Systolic pressure scores highest when low: anything up to 71 scores 3, while above
             // 199 scores 2.
-            var sats4SystolicSigns = new List<VitalSign>()
+            var adultSystolicSigns = new List<VitalSign>()
             {               
                 new VitalSign(150, systolic.ExternalId, score3.ExternalId, null, null, 71.0, 10) ,
                 new VitalSign(160, systolic.ExternalId, score2.ExternalId, null, 71.0, 80.0, 20) ,
@@ -449,7 +449,7 @@ namespace Shared.Repository
                 new VitalSign(180, systolic.ExternalId, score0.ExternalId, null, 101.0, 199.0, 40) ,
 				new VitalSign(190, systolic.ExternalId, score2.ExternalId, null, 199.0, null, 50)
             };
-            sats4SystolicSigns.ForEach(vitalSign =>
+            adultSystolicSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age1, vitalSign);
@@ -458,11 +458,11 @@ namespace Shared.Repository
 
             // Diastolic has a single band from 20 to 250 scored 0, so entering it records the
             // value without adding to the score.
-            var sats4DiastolicSigns = new List<VitalSign>()
+            var adultDiastolicSigns = new List<VitalSign>()
             {
                 new VitalSign(195, diastolic.ExternalId, score0.ExternalId, null, 20.0, 250.0, 10) ,
             };
-            sats4DiastolicSigns.ForEach(vitalSign =>
+            adultDiastolicSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age1, vitalSign);
@@ -471,13 +471,13 @@ namespace Shared.Repository
 
             // Temperature bands. A reading below 35 or above 38.4 scores 2, and anything in
             // between scores 0. The same three bands are repeated for both child groups below.
-            var sats4TemperatureSigns = new List<VitalSign>()
+            var adultTemperatureSigns = new List<VitalSign>()
             {               
                 new VitalSign(205, temperature.ExternalId, score2.ExternalId, null, null, 35.0, 10) ,
                 new VitalSign(210, temperature.ExternalId, score0.ExternalId, null, 35.0, 38.4, 20) ,
 				new VitalSign(220, temperature.ExternalId, score2.ExternalId, null, 38.4, null, 30)
             };
-            sats4TemperatureSigns.ForEach(vitalSign =>
+            adultTemperatureSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age1, vitalSign);
@@ -487,7 +487,7 @@ namespace Shared.Repository
             // "Confused" has the lowest ExternalId (230) but OrderIndex 60, so ordering by
             // OrderIndex lists it last, after Unresponsive. Its score of 2 matches "Reacts to
             // Pain".
-            var sats4AvpuSigns = new List<VitalSign>()
+            var adultAvpuSigns = new List<VitalSign>()
             {              
                 new VitalSign(240, avpu.ExternalId, score0.ExternalId, "Alert", null, null, 20) ,
                 new VitalSign(250, avpu.ExternalId, score1.ExternalId, "Reacts to Voice", null, null, 30) ,
@@ -495,7 +495,7 @@ namespace Shared.Repository
                 new VitalSign(270, avpu.ExternalId, score3.ExternalId, "Unresponsive", null, null, 50) ,
 				new VitalSign(230, avpu.ExternalId, score2.ExternalId, "Confused", null, null, 60)
             };
-            sats4AvpuSigns.ForEach(vitalSign =>
+            adultAvpuSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age1, vitalSign);
@@ -503,12 +503,12 @@ namespace Shared.Repository
             });
 
             // For the trauma option, Yes scores 1 and No scores 0.
-            var sats4TraumaSigns = new List<VitalSign>()
+            var adultTraumaSigns = new List<VitalSign>()
             {              
                 new VitalSign(280, trauma.ExternalId, score1.ExternalId, "Yes", null, null, 10) ,
 				new VitalSign(290, trauma.ExternalId, score0.ExternalId, "No", null, null, 20)
             };
-            sats4TraumaSigns.ForEach(vitalSign =>
+            adultTraumaSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age1, vitalSign);
@@ -517,7 +517,7 @@ namespace Shared.Repository
 
             // Child emergency signs, linked to both child ages (age3 and age4). The descriptions
             // contain HTML tags and "\n" line breaks, so whatever shows them has to render both.
-            var sats3EmergencySigns = new List<Sign>()
+            var childEmergencySigns = new List<Sign>()
             {
                 new Sign(390, colour1.ExternalId, "Not breathing or reported apnoea", "If active, talking, or crying, the child is obviously breathing. If in any doubt you must ASSESS three things to check if the child is breathing:<br><br><em>LOOK</em> - to see if the chest is moving.<br><em>LISTEN</em> - for any breathing sounds. Are they normal?<br><em>FEEL</em> - Can you feel the breath at the nose or mouth of the child?<br><br>If the child is not breathing (or you are not sure if there is breathing), you need to take the child to the resuscitation area where the breathing needs to be artificially supported by ventilating the child with a bag valve mask (BVM) device whilst the child is further assessed and managed appropriately.", 10, Trauma.Hasnt)  ,
 
@@ -547,7 +547,7 @@ namespace Shared.Repository
 
 				new Sign(520, colour1.ExternalId, "Purpuric rash", "Children who present with a complaint of a rash - should be assessed to see if the spots blanch with pressure from fingertip or glass test (i.e. turns white when pressure is applied). If the spots are nonblanching (i.e. does not turn white when pressure is applied) - then there is a risk of meningococcal disease. This does not include eczema, insect bites or skin allergies. Children presenting with this emergency sign should be triaged Red. If you are unsure about a child presenting with a rash ask the senior healthcare professional.", 140, Trauma.Hasnt)
             };
-            sats3EmergencySigns.ForEach(sign =>
+            childEmergencySigns.ForEach(sign =>
             {
                 this.Insert(sign);
                 this.AddSignToAge(age3, sign);
@@ -555,7 +555,7 @@ namespace Shared.Repository
             });
 
             // Child very urgent signs, again linked to both child ages.
-            var sats3VerySigns = new List<Sign>()
+            var childVeryUrgentSigns = new List<Sign>()
             {
                 new Sign(530, colour2.ExternalId, "Tiny baby - younger than 2 months", "If the child appears very young, ask the mother his age. If the child is obviously not a young baby, you do not need to ask this question. Small babies are more difficult to assess properly, more prone to getting infections (from other patients), and more likely to deteriorate quickly if unwell. All tiny babies of under two months of age should therefore be seen very urgently", 10, Trauma.Hasnt) ,
 
@@ -577,7 +577,7 @@ namespace Shared.Repository
 
 				new Sign(620, colour2.ExternalId, "Dislocation of larger joint (not finger or toe)", "Apart from being very painful, a large joint dislocation may compromise blood and nerve supply to the limb distal to the affected joint. Damage to the neurovascular bundle implies serious injury and needs very urgent attention.", 100, Trauma.Hasnt)
             };
-            sats3VerySigns.ForEach(sign =>
+            childVeryUrgentSigns.ForEach(sign =>
             {
                 this.Insert(sign);
                 this.AddSignToAge(age3, sign);
@@ -586,7 +586,7 @@ namespace Shared.Repository
 
             // Child urgent signs. ExternalId values 630 to 710 continue the shared Sign numbering
             // after the very urgent list.
-            var sats3UrgentSigns = new List<Sign>()
+            var childUrgentSigns = new List<Sign>()
             {
                 new Sign(630, colour3.ExternalId, "Some respiratory distress", "When you assessed the airway and breathing, did you observe any respiratory distress? If the child has severe respiratory distress, this is an emergency. There may however, be signs present that you do not think are severe, e.g. some lower chest wall indrawing (but not severe), or slight increase in breathing rate. In this case, the child does not require emergency treatment but will need urgent assessment. Understanding the level of severity of respiratory distress come with practice and experience. If you have any doubts, consult a senior health care professional immediately.", 10, Trauma.Hasnt) ,
                 new Sign(640, colour3.ExternalId, "Some Dehydration - Diarrhoea or Diarrhoea and vomiting +1 or more of the following:\n - sunken eyes\n - restless / irritable\n - thirsty / decreased urine output\n - dry mouth\n - crying without tears\n - skin pinch slow - less than 2 sec", "Infants and children with diarrhoea or vomiting may have lost enough fluid to show one or more of the following signs of dehydration:<br>1) sunken eyes- ask the mother<br>2) restless/ irritable<br>3) thirsty/ decreased urine output<br>4) dry mouth<br>5) crying without tears<br>6) skin pinch slow - less than 2 seconds<br><br>Because these children have losses that are ongoing and difficult to quantify, they need to commence oral rehydration therapy as soon as possible to avoid becoming severely dehydrated or shocked i.e. signs that would now place them into the RED category. Most of them are thirsty and their mothers need to offer them extra fluids according to the Oral Rehydration Corner guidelines. Infants and young children that are breast-fed should be encouraged to continue to do so whilst awaiting further urgent assessment.", 20, Trauma.Hasnt) ,
@@ -605,22 +605,22 @@ namespace Shared.Repository
 
 				new Sign(710, colour3.ExternalId, "Dislocation of finger or toe", "This often causes an obvious deformity; the dislocated digit will need to be reduced under some form of anaesthesia.", 90, Trauma.Hasnt)
             };
-            sats3UrgentSigns.ForEach(sign =>
+            childUrgentSigns.ForEach(sign =>
             {
                 this.Insert(sign);
                 this.AddSignToAge(age3, sign);
                 this.AddSignToAge(age4, sign);
             });
 
-            // From here on, sats3 lists are linked only to age4 (Younger Child <3 years) and sats2
-            // lists only to age3 (Older Child 3-12 years). The two child groups share warning
-            // signs but score vitals against different bands.
-            var sats3MobilitySigns = new List<VitalSign>()
+            // From here on, each child group gets lists of its own: age4 (Younger Child <3 years)
+            // and age3 (Older Child 3-12 years). The two child groups share warning signs but
+            // score vitals against different bands.
+            var youngerChildMobilitySigns = new List<VitalSign>()
             {
-                new VitalSign(300, emergency.ExternalId, score0.ExternalId, "Normal for age", null, null, 10) ,
-				new VitalSign(310, emergency.ExternalId, score2.ExternalId, "Unable to move as normal", null, null, 20)
+                new VitalSign(300, mobility.ExternalId, score0.ExternalId, "Normal for age", null, null, 10) ,
+				new VitalSign(310, mobility.ExternalId, score2.ExternalId, "Unable to move as normal", null, null, 20)
             };
-            sats3MobilitySigns.ForEach(vitalSign =>
+            youngerChildMobilitySigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 // There is no systolic or diastolic set for either child group, so children are
@@ -630,7 +630,7 @@ namespace Shared.Repository
 
             // Younger child respiration bands. For example, 30 /min falls in 26 to 39 and scores
             // 0, while 18 /min is at or below 20 and scores 3.
-            var sats3RespirationRateSigns = new List<VitalSign>()
+            var youngerChildRespirationRateSigns = new List<VitalSign>()
             {
                 new VitalSign(320, respirationRate.ExternalId, score3.ExternalId, null, null, 20.0, 10) ,
                 new VitalSign(330, respirationRate.ExternalId, score2.ExternalId, null, 20.0, 25.0, 20) ,
@@ -638,7 +638,7 @@ namespace Shared.Repository
                 new VitalSign(350, respirationRate.ExternalId, score2.ExternalId, null, 40.0, 49.0, 40) ,
 				new VitalSign(360, respirationRate.ExternalId, score3.ExternalId, null, 49.0, null, 50)
             };
-            sats3RespirationRateSigns.ForEach(vitalSign =>
+            youngerChildRespirationRateSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age4, vitalSign);
@@ -646,7 +646,7 @@ namespace Shared.Repository
 
             // Younger child heart rate bands. For example, 100 /min falls in 80 to 130 and scores
             // 0, and 150 /min falls in 131 to 159 and scores 2.
-            var sats3HeartRateSigns = new List<VitalSign>()
+            var youngerChildHeartRateSigns = new List<VitalSign>()
             {
                 new VitalSign(370, heartRate.ExternalId, score3.ExternalId, null, null, 70.0, 10) ,
                 new VitalSign(380, heartRate.ExternalId, score2.ExternalId, null, 70.0, 79.0, 20) ,
@@ -654,19 +654,19 @@ namespace Shared.Repository
                 new VitalSign(400, heartRate.ExternalId, score2.ExternalId, null, 131.0, 159.0, 40) ,
                 new VitalSign(410, heartRate.ExternalId, score3.ExternalId, null, 159.0, null, 50)
             };
-            sats3HeartRateSigns.ForEach(vitalSign =>
+            youngerChildHeartRateSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age4, vitalSign);
             });
 
-            var sats3TemperatureSigns = new List<VitalSign>()
+            var youngerChildTemperatureSigns = new List<VitalSign>()
             {
                 new VitalSign(420, temperature.ExternalId, score2.ExternalId, null, null, 35.0, 10) ,
                 new VitalSign(430, temperature.ExternalId, score0.ExternalId, null, 35.0, 38.4, 20) ,
 				new VitalSign(440, temperature.ExternalId, score2.ExternalId, null, 38.4, null, 30)
             };
-            sats3TemperatureSigns.ForEach(vitalSign =>
+            youngerChildTemperatureSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age4, vitalSign);
@@ -674,25 +674,25 @@ namespace Shared.Repository
 
             // The younger child AVPU set has no "Confused" option, unlike the adult and older
             // child sets.
-            var sats3AvpuSigns = new List<VitalSign>()
+            var youngerChildAvpuSigns = new List<VitalSign>()
             {
                 new VitalSign(450, avpu.ExternalId, score0.ExternalId, "Alert", null, null, 20) ,
                 new VitalSign(460, avpu.ExternalId, score1.ExternalId, "Reacts to Voice", null, null, 30) ,
                 new VitalSign(470, avpu.ExternalId, score2.ExternalId, "Reacts to Pain", null, null, 40) ,
                 new VitalSign(480, avpu.ExternalId, score3.ExternalId, "Unresponsive", null, null, 50)
             };
-            sats3AvpuSigns.ForEach(vitalSign =>
+            youngerChildAvpuSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age4, vitalSign);
             });
 
-            var sats3TraumaSigns = new List<VitalSign>()
+            var youngerChildTraumaSigns = new List<VitalSign>()
             {
                 new VitalSign(490, trauma.ExternalId, score1.ExternalId, "Yes", null, null, 10) ,
 				new VitalSign(500, trauma.ExternalId, score0.ExternalId, "No", null, null, 20)
             };
-            sats3TraumaSigns.ForEach(vitalSign =>
+            youngerChildTraumaSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age4, vitalSign);
@@ -700,12 +700,12 @@ namespace Shared.Repository
 
             // Older child option sets begin here. ExternalId values continue from 510 so they do
             // not collide with the younger child rows.
-            var sats2MobilitySigns = new List<VitalSign>()
+            var olderChildMobilitySigns = new List<VitalSign>()
             {
-                new VitalSign(510, emergency.ExternalId, score0.ExternalId, "Normal for age", null, null, 10) ,
-				new VitalSign(520, emergency.ExternalId, score2.ExternalId, "Unable to move as normal", null, null, 20)
+                new VitalSign(510, mobility.ExternalId, score0.ExternalId, "Normal for age", null, null, 10) ,
+				new VitalSign(520, mobility.ExternalId, score2.ExternalId, "Unable to move as normal", null, null, 20)
             };
-            sats2MobilitySigns.ForEach(vitalSign =>
+            olderChildMobilitySigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age3, vitalSign);
@@ -713,7 +713,7 @@ namespace Shared.Repository
 
             // Older child respiration bands. For example, 20 /min falls in 17 to 21 and scores 0,
             // and 24 /min falls in 22 to 26 and scores 1.
-            var sats2RespirationRateSigns = new List<VitalSign>()
+            var olderChildRespirationRateSigns = new List<VitalSign>()
             {
                 new VitalSign(530, respirationRate.ExternalId, score3.ExternalId, null, null, 15.0, 10) ,
                 new VitalSign(540, respirationRate.ExternalId, score2.ExternalId, null, 15.0, 16.0, 20) ,
@@ -721,7 +721,7 @@ namespace Shared.Repository
                 new VitalSign(560, respirationRate.ExternalId, score1.ExternalId, null, 22.0, 26.0, 40) ,
 				new VitalSign(570, respirationRate.ExternalId, score2.ExternalId, null, 26.0, null, 50)
             };
-            sats2RespirationRateSigns.ForEach(vitalSign =>
+            olderChildRespirationRateSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age3, vitalSign);
@@ -729,7 +729,7 @@ namespace Shared.Repository
 
             // Older child heart rate bands. For example, 90 /min falls in 80 to 99 and scores 0,
             // and 110 /min falls in 100 to 129 and scores 1.
-            var sats2HeartRateSigns = new List<VitalSign>()
+            var olderChildHeartRateSigns = new List<VitalSign>()
             {
                 new VitalSign(580, heartRate.ExternalId, score3.ExternalId, null, null, 60.0, 10) ,
                 new VitalSign(590, heartRate.ExternalId, score2.ExternalId, null, 60.0, 79.0, 20) ,
@@ -737,19 +737,19 @@ namespace Shared.Repository
                 new VitalSign(610, heartRate.ExternalId, score1.ExternalId, null, 100.0, 129.0, 40) ,
 				new VitalSign(620, heartRate.ExternalId, score2.ExternalId, null, 129.0, null, 50)
             };
-            sats2HeartRateSigns.ForEach(vitalSign =>
+            olderChildHeartRateSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age3, vitalSign);
             });
 
-            var sats2TemperatureSigns = new List<VitalSign>()
+            var olderChildTemperatureSigns = new List<VitalSign>()
             {
                 new VitalSign(630, temperature.ExternalId, score2.ExternalId, null, null, 35.0, 10) ,
                 new VitalSign(640, temperature.ExternalId, score0.ExternalId, null, 35.0, 38.4, 20) ,
 				new VitalSign(650, temperature.ExternalId, score2.ExternalId, null, 38.4, null, 30)
             };
-            sats2TemperatureSigns.ForEach(vitalSign =>
+            olderChildTemperatureSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age3, vitalSign);
@@ -757,7 +757,7 @@ namespace Shared.Repository
 
             // "Confused" here again has a lower ExternalId (660) than its siblings but OrderIndex
             // 60, so it is listed last.
-            var sats2AvpuSigns = new List<VitalSign>()
+            var olderChildAvpuSigns = new List<VitalSign>()
             {
                 new VitalSign(670, avpu.ExternalId, score0.ExternalId, "Alert", null, null, 20) ,
                 new VitalSign(680, avpu.ExternalId, score1.ExternalId, "Reacts to Voice", null, null, 30) ,
@@ -765,7 +765,7 @@ namespace Shared.Repository
                 new VitalSign(700, avpu.ExternalId, score3.ExternalId, "Unresponsive", null, null, 50) ,
 				new VitalSign(660, avpu.ExternalId, score2.ExternalId, "Confused", null, null, 60)
             };
-            sats2AvpuSigns.ForEach(vitalSign =>
+            olderChildAvpuSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age3, vitalSign);
@@ -774,12 +774,12 @@ namespace Shared.Repository
             // In the older child trauma set, No is listed first (OrderIndex 10) and Yes second.
             // The adult and younger child sets use the opposite order, but the scores are the
             // same: Yes scores 1, No scores 0.
-            var sats2TraumaSigns = new List<VitalSign>()
+            var olderChildTraumaSigns = new List<VitalSign>()
             {
                 new VitalSign(710, trauma.ExternalId, score0.ExternalId, "No", null, null, 10) ,
 				new VitalSign(720, trauma.ExternalId, score1.ExternalId, "Yes", null, null, 20)
             };
-            sats2TraumaSigns.ForEach(vitalSign =>
+            olderChildTraumaSigns.ForEach(vitalSign =>
             {
                 this.Insert(vitalSign);
                 this.AddVitalSignToAge(age3, vitalSign);

@@ -10,9 +10,9 @@ namespace Shared.Repository
         /// </summary>
         public bool SaveToServer(Result result)
         {
-            var getRequest = new Request("Result/Insert", RequestType.POST, result);
+            var postRequest = new Request("Result/Insert", RequestType.POST, result);
 
-            var isSaved = getRequest.Execute<bool>();
+            var isSaved = postRequest.Execute<bool>();
 
             return isSaved;
         }

@@ -39,10 +39,10 @@ namespace Shared.Repository
         /// </summary>
         public List<VitalSign> GetByAgeAndVitalSignType(Age age, VitalSignType vitalSignType)
         {
-            var ageSigns = Connection.Table<AgeVitalSign>().Where(ageSign => ageSign.AgeExternalId == age.ExternalId).ToList();
+            var ageVitalSigns = Connection.Table<AgeVitalSign>().Where(ageVitalSign => ageVitalSign.AgeExternalId == age.ExternalId).ToList();
 
             // Kept as a list so Contains can become an IN clause in the VitalSign query.
-            var vitalSignIds = ageSigns.Select(ageSign => ageSign.VitalSignExternalId).ToList();
+            var vitalSignIds = ageVitalSigns.Select(ageVitalSign => ageVitalSign.VitalSignExternalId).ToList();
 
             // A vital sign is returned only if it has the given type and is linked to the age.
             return Connection.Table<VitalSign>()

@@ -31,12 +31,11 @@ namespace Shared.Repository
         }
 
         /// <summary>
-        /// Matches on the score's own ExternalId despite the parameter name; null when absent,
-        /// throws on duplicates.
+        /// Matches on the score's own ExternalId; null when absent, throws on duplicates.
         /// </summary>
-        public VitalSignScore GetByExternalId(int vitalSignTypeExternalId)
+        public VitalSignScore GetByExternalId(int externalId)
         {
-            return Connection.Table<VitalSignScore>().Where(ss => ss.ExternalId == vitalSignTypeExternalId).SingleOrDefault();
+            return Connection.Table<VitalSignScore>().Where(ss => ss.ExternalId == externalId).SingleOrDefault();
         }
     }
 }
