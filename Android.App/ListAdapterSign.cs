@@ -59,7 +59,7 @@ namespace Android.App
                 zeile = context.LayoutInflater.Inflate(Resource.Layout.ListItemSign, null);
 
                 var imgInfo = zeile.FindViewById<ImageView>(Resource.Id.imgInfo);
-                imgInfo.Click += new EventHandler(imgInfo_Click);
+                imgInfo.Click += imgInfo_Click;
             }
 
             // Even rows use listitem and odd rows listitemgray, so rows alternate in colour; both

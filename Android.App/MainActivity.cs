@@ -26,7 +26,7 @@ namespace Android.App
 
             ImageView startView = FindViewById<ImageView>(Resource.Id.ivLogo);
             // The logo image acts as the start button for the wizard.
-            startView.Click += new EventHandler(tvStart_Click);
+            startView.Click += ivLogo_Click;
 
             // Show disclaimer if app is opened for the first time
             if (SharedPreferences.GetBoolean("ShowDisclaimer", false))
@@ -132,7 +132,7 @@ namespace Android.App
             }
         }
 
-        public void tvStart_Click(object sender, EventArgs e)
+        public void ivLogo_Click(object sender, EventArgs e)
         {
             // A short 40 ms vibration confirms the tap before the wizard opens.
             Vibrator.Vibrate(40);

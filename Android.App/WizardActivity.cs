@@ -272,7 +272,7 @@ namespace Android.App
 
             if (FindViewById<EditText> (Resource.Id.etVitalSign) != null)
             {
-                imm.HideSoftInputFromWindow (FindViewById<EditText> (Resource.Id.etVitalSign).WindowToken, 0);
+                imm.HideSoftInputFromWindow (FindViewById<EditText> (Resource.Id.etVitalSign).WindowToken, HideSoftInputFlags.None);
             }
 
             if (screenCounter == WizardScreens.Age)
@@ -300,16 +300,16 @@ namespace Android.App
 
                 if (selectedSign != null)
                 {
-                    var vitSignType = SignTypeRepository.GetByExternalId (selectedSign.SignTypeExternalId);
-                    if (vitSignType.Name == "Emergency")
+                    var signType = SignTypeRepository.GetByExternalId (selectedSign.SignTypeExternalId);
+                    if (signType.Name == "Emergency")
                     {
                         screenCounter = WizardScreens.Sign_Emergency;
                     }
-                    else if (vitSignType.Name == "Very Urgent")
+                    else if (signType.Name == "Very Urgent")
                     {
                         screenCounter = WizardScreens.Sign_VeryUrgent;
                     }
-                    else if (vitSignType.Name == "Urgent")
+                    else if (signType.Name == "Urgent")
                     {
                         screenCounter = WizardScreens.Sign_Urgent;
                     }
@@ -355,16 +355,16 @@ namespace Android.App
                     {
                         if (selectedSign != null)
                         {
-                            var vitSignType = SignTypeRepository.GetByExternalId (selectedSign.SignTypeExternalId);
-                            if (vitSignType.Name == "Emergency")
+                            var signType = SignTypeRepository.GetByExternalId (selectedSign.SignTypeExternalId);
+                            if (signType.Name == "Emergency")
                             {
                                 screenCounter = WizardScreens.Sign_Emergency;
                             }
-                            else if (vitSignType.Name == "Very Urgent")
+                            else if (signType.Name == "Very Urgent")
                             {
                                 screenCounter = WizardScreens.Sign_VeryUrgent;
                             }
-                            else if (vitSignType.Name == "Urgent")
+                            else if (signType.Name == "Urgent")
                             {
                                 screenCounter = WizardScreens.Sign_Urgent;
                             }
@@ -410,7 +410,7 @@ namespace Android.App
             }
             else
             {
-                Toast.MakeText (this, string.Format ("No ages found."), ToastLength.Long).Show ();
+                Toast.MakeText (this, "No ages found.", ToastLength.Long).Show ();
             }
         }
 
@@ -433,7 +433,7 @@ namespace Android.App
             }
             else
             {
-                Toast.MakeText (this, string.Format ("No emergency signs found."), ToastLength.Long).Show ();
+                Toast.MakeText (this, "No emergency signs found.", ToastLength.Long).Show ();
             }
         }
 
@@ -456,7 +456,7 @@ namespace Android.App
             }
             else
             {
-                Toast.MakeText (this, string.Format ("No very urgent signs found."), ToastLength.Long).Show ();
+                Toast.MakeText (this, "No very urgent signs found.", ToastLength.Long).Show ();
             }
         }
 
@@ -479,7 +479,7 @@ namespace Android.App
             }
             else
             {
-                Toast.MakeText (this, string.Format ("No urgent signs found."), ToastLength.Long).Show ();
+                Toast.MakeText (this, "No urgent signs found.", ToastLength.Long).Show ();
             }
         }
 
@@ -570,14 +570,14 @@ namespace Android.App
                     {
                         // Signs are matched on lower-cased, trimmed substrings of their names, so
                         // renaming a sign in the data changes which advice applies to it.
-                        var c = selectedSign.Name.ToLower ().Trim ();
+                        var adultSign = selectedSign.Name.ToLower ().Trim ();
 
-                        if (c.Contains ("shortness of breath"))
+                        if (adultSign.Contains ("shortness of breath"))
                         {
                             additionalInvestigationMessages.Add (string.Format ("Check SpO2 because of {0}", selectedSign.Name));
                             signHandled = true;
                         }
-                        else if (c.Contains ("level of consciousness") || c.Contains ("seizure") || c.Contains ("poisoning") || (VitalSignScoreRepository.GetByExternalId (
+                        else if (adultSign.Contains ("level of consciousness") || adultSign.Contains ("seizure") || adultSign.Contains ("poisoning") || (VitalSignScoreRepository.GetByExternalId (
                             selectedVitalSigns.Where (
                                 svs => svs.VitalSignTypeExternalId == (vitalSignTypes.Where (vst => vst.Abbreviation == "AVPU").SingleOrDefault ().ExternalId))
                                 .SingleOrDefault ().SignScoreExternalId).Score >= 1))
@@ -610,22 +610,22 @@ namespace Android.App
                                 }
                             }
                         }
-                        else if (c.Contains ("coughing blood") || c.Contains ("stabbed neck") || (c.Contains ("haemorrhage") && c.Contains ("uncontrolled")) || (c.Contains ("fracture") && c.Contains ("compound")) || c.Contains ("vomiting fresh blood") || c.Contains ("pregnancy and pv bleed"))
+                        else if (adultSign.Contains ("coughing blood") || adultSign.Contains ("stabbed neck") || (adultSign.Contains ("haemorrhage") && adultSign.Contains ("uncontrolled")) || (adultSign.Contains ("fracture") && adultSign.Contains ("compound")) || adultSign.Contains ("vomiting fresh blood") || adultSign.Contains ("pregnancy and pv bleed"))
                         {
                             additionalInvestigationMessages.Add (string.Format ("Check fingerprick HB because of {0}", selectedSign.Name));
                             signHandled = true;
                         }
-                        else if (c.Contains ("chest pain"))
+                        else if (adultSign.Contains ("chest pain"))
                         {
                             additionalInvestigationMessages.Add (string.Format ("Do ECG and handover to SHCP because of {0}", selectedSign.Name));
                             signHandled = true;
                         }
-                        else if (c.Contains ("abdominal pain") && gender == Gender.Female)
+                        else if (adultSign.Contains ("abdominal pain") && gender == Gender.Female)
                         {
                             additionalInvestigationMessages.Add (string.Format ("Do pregnancy and dipstick tests because of {0}", selectedSign.Name));
                             signHandled = true;
                         }
-                        else if (c.Contains ("abdominal pain") && gender == Gender.Male)
+                        else if (adultSign.Contains ("abdominal pain") && gender == Gender.Male)
                         {
                             additionalInvestigationMessages.Add (string.Format ("Do dipstick test because of {0}", selectedSign.Name));
                             signHandled = true;
@@ -805,7 +805,7 @@ namespace Android.App
                                 svs => svs.VitalSignTypeExternalId == (vitalSignTypes.Where (vst => vst.Abbreviation == "RR").SingleOrDefault ().ExternalId))
                                 .SingleOrDefault ().SignScoreExternalId).Score >= 1))
                         {
-                            additionalInvestigationMessages.Add (string.Format ("Please check Spo2 because of high resp rate"));
+                            additionalInvestigationMessages.Add ("Please check Spo2 because of high resp rate");
                             signHandled = true;
                         }
                         else if (childSign.Contains ("some dehydration"))
@@ -861,7 +861,6 @@ namespace Android.App
 
             if (selectedSign != null)
             {
-                var SignType = SignTypeRepository.GetByExternalId (selectedSign.SignTypeExternalId);
                 lbSelectedSign.Append (selectedSign.Name);
                 lbSelectedSign.Click += imgSignPopup_Click;
             }
@@ -1081,8 +1080,8 @@ namespace Android.App
             }
             else
             {
-                var llOverview = (RelativeLayout)this.FindViewById (Resource.Id.rlOverview);
-                llOverview.Visibility = ViewStates.Gone;
+                var rlOverview = (RelativeLayout)this.FindViewById (Resource.Id.rlOverview);
+                rlOverview.Visibility = ViewStates.Gone;
             }
 
             #endregion
@@ -1279,7 +1278,7 @@ namespace Android.App
 
             if (FindViewById<EditText> (Resource.Id.etVitalSign) != null)
             {
-                imm.HideSoftInputFromWindow (FindViewById<EditText> (Resource.Id.etVitalSign).WindowToken, 0);
+                imm.HideSoftInputFromWindow (FindViewById<EditText> (Resource.Id.etVitalSign).WindowToken, HideSoftInputFlags.None);
             }
 
             NextMeasurement ();
@@ -1654,8 +1653,7 @@ namespace Android.App
         {
             foreach (VitalSign vs in selectedVitalSigns.Where(vs => vs.VitalSignScore == null))
             {
-                var vitalSignScore = VitalSignScoreRepository.GetByExternalId (vs.SignScoreExternalId);
-                vs.VitalSignScore = vitalSignScore;
+                vs.VitalSignScore = VitalSignScoreRepository.GetByExternalId (vs.SignScoreExternalId);
             }
         }
 
@@ -1663,8 +1661,7 @@ namespace Android.App
         {
             foreach (VitalSign vs in selectedVitalSigns.Where(vs => vs.VitalSignType == null))
             {
-                var vitalSignType = VitalSignTypeRepository.GetByExternalId (vs.VitalSignTypeExternalId);
-                vs.VitalSignType = vitalSignType;
+                vs.VitalSignType = VitalSignTypeRepository.GetByExternalId (vs.VitalSignTypeExternalId);
             }
         }
 
@@ -1698,8 +1695,8 @@ namespace Android.App
         {
             SetContentView (Resource.Layout.ListViewTextActivity);
 
-            var lbDiabetic = (TextView)FindViewById (Resource.Id.lbTitle);
-            lbDiabetic.Append ("Check Glucose level");
+            var lbTitle = (TextView)FindViewById (Resource.Id.lbTitle);
+            lbTitle.Append ("Check Glucose level");
 
             ListView lv = FindViewById<ListView> (Resource.Id.lvDiabetic);
 
@@ -1731,8 +1728,8 @@ namespace Android.App
         {
             SetContentView (Resource.Layout.ListViewTextActivity);
 
-            var lbDiabetic = (TextView)FindViewById (Resource.Id.lbTitle);
-            lbDiabetic.Append ("Promot for Dipstick Result");
+            var lbTitle = (TextView)FindViewById (Resource.Id.lbTitle);
+            lbTitle.Append ("Promot for Dipstick Result");
 
             ListView lv = FindViewById<ListView> (Resource.Id.lvDiabetic);
             lv.Adapter = new ListAdapter (this, new List<string> 
@@ -1748,8 +1745,8 @@ namespace Android.App
         {
             SetContentView (Resource.Layout.ListViewTextActivity);
 
-            var lbDiabetic = (TextView)FindViewById (Resource.Id.lbTitle);
-            lbDiabetic.Append ("Check SpO2");
+            var lbTitle = (TextView)FindViewById (Resource.Id.lbTitle);
+            lbTitle.Append ("Check SpO2");
 
             ListView lv = FindViewById<ListView> (Resource.Id.lvDiabetic);
             lv.Adapter = new ListAdapter (this, new List<string> {
